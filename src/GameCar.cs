@@ -894,12 +894,13 @@ namespace DraleNor
             if (Input.GetKeyDown("mouse 0"))
             {
 
-                // _dragStart is not clamped, so a press outside the image still gives a non-zero
-                // start. A start of exactly (0,0) counts as "no drag" in the GetKey branch below.
+                // A press outside the image gives a start of (0,0), which counts as "no drag" in the
+                // GetKey branch below, so it paints nothing at the clamped edge.
                 _dragStart = mousePos - new Vector2(_imgRect.x, _imgRect.y);
                 _dragStart.y = _imgRect.height - _dragStart.y;
                 _dragStart.x = Mathf.Round(_dragStart.x / (_zoom));
                 _dragStart.y = Mathf.Round(_dragStart.y / (_zoom));
+                if (!_imgRect.Contains(mousePos)) _dragStart = Vector2.zero;
                 _dragEnd = mousePos - new Vector2(_imgRect.x, _imgRect.y);
                 _dragEnd.x = Mathf.Clamp(_dragEnd.x, 0, _imgRect.width);
                 _dragEnd.y = _imgRect.height - Mathf.Clamp(_dragEnd.y, 0, _imgRect.height);

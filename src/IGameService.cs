@@ -1,0 +1,12 @@
+namespace DraleNor
+{
+    /// <summary>
+    /// Игровой сценарий, который GameManager ведёт каждый кадр.
+    /// </summary>
+    public interface IGameService
+    {
+        void Init();
+        void Update();
+        void FixedUpdate();
+    }
+}

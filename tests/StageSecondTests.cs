@@ -1,0 +1,56 @@
+using System.Linq;
+using UnityEngine.UI;
+using Xunit;
+
+namespace DraleNor.Tests
+{
+    public class StageSecondTests
+    {
+        private static void ToSecond()
+        {
+            Game.ToFirst();
+            Game.PlayFirst();
+            Game.Next();
+        }
+
+        [Fact]
+        public void EveryToolOnItsSpotsShowsNextWhichLeadsToStageThird()
+        {
+            ToSecond();
+
+            Game.PlaySecond();
+
+            Assert.All(Game.SecondHandles, h => Assert.True(h.IsRepair));
+            Assert.False(AppManager.QuestManager.isWorking);
+            Assert.True(Game.Page.ButtonActiv());
+
+            Game.Next();
+
+            Assert.Equal(Enumerators.StateRepair.Third, Game.Car.StateRepair);
+        }
+
+        [Fact]
+        public void AShortSprayAShortTurnAndOneWireEndRepairNothing()
+        {
+            ToSecond();
+            var handles = Game.SecondHandles;
+
+            var oil = handles.First(h => h.Tool == Enumerators.ToolsSecond.SPRAY_WITH_OIL);
+            Game.Use(Game.Second(Enumerators.ToolsSecond.SPRAY_WITH_OIL), oil, 0.5f);
+            Game.Run(2);
+            Assert.False(oil.IsRepair);
+
+            var bolt = handles.First(h => h.Tool == Enumerators.ToolsSecond.WRENCH);
+            Game.Turn(bolt, 330);
+            Assert.False(bolt.IsRepair);
+
+            var wire = handles.Single(h => h.Tool == Enumerators.ToolsSecond.WIRE);
+            Game.Scan(wire, 1);
+            var popup = AppManager.UiManager.Get(Enumerators.Popup.SCAN_DISPLAY_POPUP) as DisplayScanPopup;
+            Assert.False(popup.RedWire);
+            Assert.DoesNotContain(Game.Canvas.GetComponentsInChildren<Image>(), i => i.name == "Red_Wire" && i.enabled);
+            Assert.False(wire.IsRepair);
+            Assert.False(Game.Page.ButtonActiv());
+        }
+    }
+}
