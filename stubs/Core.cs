@@ -158,11 +158,7 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Quaternion rotation = Quaternion.identity;
 
-        public Transform parent
-        {
-            get => _parent;
-            set => SetParent(value, true);
-        }
+        public Transform parent => _parent;
 
         public Vector3 position
         {

@@ -185,6 +185,5 @@ namespace UnityEngine
 
         public static void InitState(int seed) => _random = new System.Random(seed);
         public static int Range(int min, int max) => _random.Next(min, max);
-        public static float Range(float min, float max) => min + (float)_random.NextDouble() * (max - min);
     }
 }

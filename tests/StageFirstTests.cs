@@ -32,11 +32,14 @@ namespace DraleNor.Tests
         }
 
         [Fact]
-        public void AGaugeLetGoEarlyLeavesItsSpotAndNextStaysHidden()
+        public void TheWrongToolOrAGaugeLetGoEarlyLeavesASpotAndNextStaysHidden()
         {
             Game.ToFirst();
             var pump = Game.FirstHandles.Last(h => h.Tool == Enumerators.Tools.PUMP);
             var gas = Game.FirstHandles.Single(h => h.Tool == Enumerators.Tools.GAS);
+
+            Game.Use(Game.First(Enumerators.Tools.RAG), pump, 1.2f);
+            Assert.False(pump.IsRepair);
 
             Game.PlayFirst(h => h != pump && h != gas);
             Game.Use(Game.First(Enumerators.Tools.PUMP), pump, 4);
