@@ -15,16 +15,12 @@ namespace DraleNor
         }
 
         /// <summary>
-        /// The store's purchase report: the car is recorded as bought, and the button of one of the first four cars
-        /// is unlocked at once.
+        /// The store's purchase report: the car is recorded as bought, and its button is unlocked at once.
         /// </summary>
         public static void f_CarBought(int _indexCar)
         {
             PlayerPrefs.SetInt("car_bought_" + _indexCar, 1);
-            if (_indexCar < 4)
-            {
-                CarButton.mmh_PointButton[_indexCar].f_LockDisabled();
-            }
+            CarButton.mmh_PointButton[_indexCar].f_LockDisabled();
         }
     }
 }

@@ -11,10 +11,9 @@ namespace DraleNor
         private bool _isActiv;
 
         /// <summary>
-        /// Static and shared across instances. It holds only the first four cars; higher indices
-        /// are not stored.
+        /// Static and shared across instances. It holds the button of every car, by its index.
         /// </summary>
-        public static PointButton[] mmh_PointButton = new PointButton[4];
+        public static PointButton[] mmh_PointButton = new PointButton[7];
      
 
         public CarButton(PointButton button, Enumerators.Level level, int _indexCar)
@@ -26,7 +25,6 @@ namespace DraleNor
             button.OnCkick += PlayingLevel;
             ButtonHandle = button;
             ButtonHandle.f_SetLock(_indexCar);
-            if (_indexCar < 4)
             mmh_PointButton[_indexCar] = ButtonHandle;
             _isActiv = false;
         }

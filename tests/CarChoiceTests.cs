@@ -47,15 +47,15 @@ namespace DraleNor.Tests
             Game.Start();
             YPurchaseBridge.Pays = true;
 
-            Game.ChooseCar(3);
+            Game.ChooseCar(6);
 
-            Assert.False(Lock(3).enabled);
-            Assert.False(C_Carsdb.f_CarIsLock(2));
+            Assert.False(Lock(6).enabled);
+            Assert.False(C_Carsdb.f_CarIsLock(5));
             Assert.Null(Game.Car);
 
-            Game.ChooseCar(3);
+            Game.ChooseCar(6);
 
-            Assert.Equal(Enumerators.Level.CAR_3, Game.Car.Level);
+            Assert.Equal(Enumerators.Level.CAR_6, Game.Car.Level);
         }
     }
 }
