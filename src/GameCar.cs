@@ -358,11 +358,11 @@ namespace DraleNor
                         this.AnimationControllCar.StatAnimation = Enumerators.AnimationCar.IDLE;
                     }
 
-                    // The first call after the paint work only captures DesignCar.IsRepair. A
-                    // further call is needed to move to Finish.
+                    // DesignCar.IsRepair is taken first, so the call that finds the design done
+                    // moves to Finish at once.
+                    IsThirdRepair = _repairsThird.IsRepair;
                     if (!IsThirdRepair)
                     {
-                        IsThirdRepair = _repairsThird.IsRepair;
                         break;
                     }
                     else

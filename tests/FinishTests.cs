@@ -17,7 +17,6 @@ namespace DraleNor.Tests
             var unpainted = background.GetPixel(230, 100);
 
             Game.Next();
-            Game.Next();
 
             Assert.Equal(Enumerators.StateRepair.Finish, car.StateRepair);
             Assert.Equal(painted, background.GetPixel(230, 100));
