@@ -51,6 +51,11 @@ namespace DraleNor
             _gameCar = new GameCar(CanvasGame.transform);
             _gameCar.Init();
             _gameCar.PlayGame(level);
+            // The engine starts each tool once; the tools already started look up the new car's parts again.
+            foreach (var tool in AppManager.AnimationManager.Get().ClickPointsSecond.Values)
+            {
+                tool.Start();
+            }
         }
 
         public void DistroyGame()

@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -51,6 +52,29 @@ namespace DraleNor.Tests
             Assert.DoesNotContain(Game.Canvas.GetComponentsInChildren<Image>(), i => i.name == "Red_Wire" && i.enabled);
             Assert.False(wire.IsRepair);
             Assert.False(Game.Page.ButtonActiv());
+        }
+
+        [Fact]
+        public void ASecondGamesScannerCarriesItsOwnCarsWindow()
+        {
+            ToSecond();
+            Host.Click(Game.Page._back.gameObject);
+            Game.ChooseCar(2);
+            Game.RunUntil(() => Game.Car.StateRepair == Enumerators.StateRepair.First);
+            Game.Run(0.1f);
+            Game.PlayFirst();
+            Game.Next();
+
+            var scanner = Game.Second(Enumerators.ToolsSecond.WIRE);
+            var window = Game.Car.RepairSecond.Find("Window_Scan");
+            Assert.Same(window, scanner.ObjectCursorScan);
+            Assert.False(window.gameObject.activeSelf);
+
+            Host.Press(scanner.gameObject);
+            Host.Move(new Vector2(320, 220));
+
+            Assert.True(window.gameObject.activeSelf);
+            Assert.Equal(new Vector3(280, 250), window.position);
         }
     }
 }
