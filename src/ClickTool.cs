@@ -308,8 +308,11 @@ namespace DraleNor
         public void OnPointerDown(PointerEventData eventData)
         {
             // Re-reads home on each press, unlike ClickPoint, so the return target follows
-            // wherever the slot currently is.
-            _pos = transform.position;
+            // wherever the slot currently is. A press while the tool glides back keeps its home.
+            if (!isActive)
+            {
+                _pos = transform.position;
+            }
             var gp = AppManager.UiManager.Get(Enumerators.Page.GAME_PAGE) as GamePage;
             if (gp != null) gp._back.interactable = false;
             OnBeginDrag(eventData);

@@ -55,6 +55,26 @@ namespace DraleNor.Tests
         }
 
         [Fact]
+        public void AToolPressedAgainWhileGlidingHomeStillReturnsToItsSlot()
+        {
+            ToSecond();
+            var brush = Game.Second(Enumerators.ToolsSecond.METAL_BRUSH);
+            var slot = brush.transform.parent;
+            var home = brush.transform.position;
+
+            Host.Press(brush.gameObject);
+            Host.Move(home + new Vector3(300, 200));
+            Host.Release();
+            Game.Run(0.1f);
+            Host.Press(brush.gameObject);
+            Host.Release();
+            Game.Run(1.5f);
+
+            Assert.Same(slot, brush.transform.parent);
+            Assert.True(Vector3.Distance(home, brush.transform.position) < 0.1f);
+        }
+
+        [Fact]
         public void ASecondGamesScannerCarriesItsOwnCarsWindow()
         {
             ToSecond();
