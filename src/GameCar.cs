@@ -445,6 +445,12 @@ namespace DraleNor
         /// </summary>
         public void PlayGame(Enumerators.Level level)
         {
+            // The cached prefabs are of the previous level; another level loads its own.
+            if (_level != level)
+            {
+                _prefabs = null;
+                _prefabs2 = null;
+            }
             _level = level;
             TuchZoneTool = new Dictionary<Enumerators.Tools, List<Image>>();
             TuchZoneTool2 = new Dictionary<Enumerators.ToolsSecond, List<Image>>();

@@ -26,6 +26,19 @@ namespace DraleNor.Tests
         }
 
         [Fact]
+        public void ACarPlayedAgainWithAnotherLevelLoadsThatLevel()
+        {
+            Game.Start();
+            Game.ChooseCar(1);
+            var car = Game.Car;
+            car.DistroyGame();
+
+            car.PlayGame(Enumerators.Level.CAR_2);
+
+            Assert.Equal("CAR_2", GameCar.mh_CanvasGameCar.name);
+        }
+
+        [Fact]
         public void ALockedCarAsksTheStoreAndStaysLockedUnpaid()
         {
             Game.Start();
