@@ -178,8 +178,9 @@ namespace DraleNor
          
 
             // The scale starts at 0.1 because both ShowScale and HideScale use 0.1 as their limit.
+            // The back button grows with the display, so it starts at 0.1 too and ends at 1.
             _display.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-            _buttonBack.localScale = new Vector3(1, 1, 1);
+            _buttonBack.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             _buttonBack.gameObject.SetActive(false);
 
             // Countt is zeroed on every re-pick, but nothing shown here ever increments it.
