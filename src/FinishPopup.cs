@@ -44,7 +44,7 @@ namespace DraleNor
 
             // The black overlay lets clicks through until Continue is pressed; after that it
             // blocks input during the fade.
-            _frontground.GetComponent<Image>().raycastTarget = false;
+            _frontground.raycastTarget = false;
 
             _back.onClick.AddListener(OnBack);
 
@@ -93,7 +93,7 @@ namespace DraleNor
             AppManager.TimerManager.AddTimer(OnGarag, new object[0], 2.5f, false);
             // Disabling Continue stops a second tap from queuing a second pair of timers.
             _back.interactable = false;
-            _frontground.GetComponent<Image>().raycastTarget = true;
+            _frontground.raycastTarget = true;
         }
         private void goUseFrontGround(object[] p)
         {
@@ -150,7 +150,7 @@ namespace DraleNor
             // next finish.
             _back.interactable = true;
             _frontground.color = new Color(0, 0, 0, 0);
-            _frontground.GetComponent<Image>().raycastTarget = false;
+            _frontground.raycastTarget = false;
         }
     }
 }

@@ -411,8 +411,8 @@ namespace DraleNor
             var pixels = br.texture.GetPixels(
                               0,
                               0,
-                              (int)br.texture.width,
-                              (int)br.texture.height);
+                              br.texture.width,
+                              br.texture.height);
 
             var tex = _carSpriteRenderer.sprite.texture;
             tex.SetPixels(0, 0, tex.width, tex.height, pixels);
@@ -491,8 +491,8 @@ namespace DraleNor
             // these pixels back onto the animated car's texture.
             var br = _repairThird.Find("Tire/Back").GetComponent<Image>().sprite;
             _pixelsBack = br.texture.GetPixels(0, 0,
-                                                  (int)br.texture.width,
-                                                  (int)br.texture.height);
+                                                  br.texture.width,
+                                                  br.texture.height);
 
             #region ProtekText
             _defectTireFront1 = _repairThird.Find("Tire/tire_front_1/tire_defect").GetComponent<Image>();

@@ -27,16 +27,16 @@ namespace DraleNor
             _buttonsColor = new List<Transform>();
             _color32s = new Dictionary<Enumerators.Colors, Color32>()
             {
-                {Enumerators.Colors.COLOR_1, new Color32( (Byte)240,(Byte)20,(Byte)20,(Byte)255 )},
-                {Enumerators.Colors.COLOR_2, new Color32( (Byte)147,(Byte)232,(Byte)0,(Byte)255 )},
-                {Enumerators.Colors.COLOR_3, new Color32( (Byte)255,(Byte)148,(Byte)230,(Byte)255 )},
-                {Enumerators.Colors.COLOR_4, new Color32( (Byte)255,(Byte)30,(Byte)138,(Byte)255 )},
-                {Enumerators.Colors.COLOR_5, new Color32( (Byte)255,(Byte)255,(Byte)255,(Byte)255 )},
-                {Enumerators.Colors.COLOR_6, new Color32( (Byte)0,(Byte)162,(Byte)255,(Byte)255 )},
-                {Enumerators.Colors.COLOR_7, new Color32( (Byte)255,(Byte)219,(Byte)0,(Byte)255 )},
-                {Enumerators.Colors.COLOR_8, new Color32( (Byte)177,(Byte)217,(Byte)248,(Byte)255 )},
-                {Enumerators.Colors.COLOR_9, new Color32( (Byte)255,(Byte)62,(Byte)0,(Byte)255 )},
-                {Enumerators.Colors.COLOR_10, new Color32( (Byte)197,(Byte)107,(Byte)255,(Byte)255 )},
+                {Enumerators.Colors.COLOR_1, new Color32(240, 20, 20, 255)},
+                {Enumerators.Colors.COLOR_2, new Color32(147, 232, 0, 255)},
+                {Enumerators.Colors.COLOR_3, new Color32(255, 148, 230, 255)},
+                {Enumerators.Colors.COLOR_4, new Color32(255, 30, 138, 255)},
+                {Enumerators.Colors.COLOR_5, new Color32(255, 255, 255, 255)},
+                {Enumerators.Colors.COLOR_6, new Color32(0, 162, 255, 255)},
+                {Enumerators.Colors.COLOR_7, new Color32(255, 219, 0, 255)},
+                {Enumerators.Colors.COLOR_8, new Color32(177, 217, 248, 255)},
+                {Enumerators.Colors.COLOR_9, new Color32(255, 62, 0, 255)},
+                {Enumerators.Colors.COLOR_10, new Color32(197, 107, 255, 255)},
             };
         }
 
