@@ -232,14 +232,7 @@ namespace DraleNor
                 return;
             }
             
-            if (Tool == Enumerators.Tools.PUMP)
-            {
-                gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            }
-            else
-            {
-                gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            }
+            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         }
         
         
@@ -259,14 +252,7 @@ namespace DraleNor
                 return;
             }
             
-            if (Tool == Enumerators.Tools.PUMP)
-            {
-                gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            }
-            else
-            {
-                gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-            }
+            gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         }
 
         public void Update()

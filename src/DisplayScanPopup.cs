@@ -297,8 +297,7 @@ namespace DraleNor
                 }
                 for (int x = 0; x < _defectWire.Length; x++)
                 {
-                    var j = _defectWire[x];
-                    j.enabled = true;
+                    _defectWire[x].enabled = true;
                 }
                 foreach (Image img in _wire)
                 {
