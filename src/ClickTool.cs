@@ -180,7 +180,7 @@ namespace DraleNor
                 case Enumerators.ToolsSecond.WRENCH:
                     if (Image.enabled)
                     {
-                        OnEndDragGPL();
+                        OnEndDragWrench();
                     }
                     if (_transform.name == gameObject.transform.parent.name)
                     {
@@ -250,7 +250,7 @@ namespace DraleNor
             isActive = true;
         }
         
-        public void OnEndDragGPL()
+        public void OnEndDragWrench()
         {
             AppManager.GameManager.Get().SelectingTool(Enumerators.Tools.NONE);
             Image.enabled = true;

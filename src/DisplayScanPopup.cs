@@ -272,7 +272,7 @@ namespace DraleNor
         /// <summary>
         /// Начинает постепенно закрывать окно диагностики двигателя. В окне уменьшается размер окна и кнопки закрыть.
         /// </summary>
-        private void HideScale(object[] ppp)
+        private void HideScale(object[] p)
         {
             // When the hide finishes, the wire flags and visuals are reset so the next Show starts
             // fully broken.

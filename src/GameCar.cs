@@ -16,7 +16,7 @@ namespace DraleNor
 
         private Transform _parentTransform;
         private GameObject _prefabs;
-        private GameObject _prefabs2;
+        private GameObject _prefabsAnim;
         private Enumerators.Level _level;
         private Transform _objectLevel;
         private Enumerators.StateRepair _stateRepair;
@@ -147,7 +147,7 @@ namespace DraleNor
 
         public GameObject PrefabsAnim
         {
-            get { return _prefabs2 ?? (_prefabs2 = GetResources("Object/Car_Animation/" + _level)); }
+            get { return _prefabsAnim ?? (_prefabsAnim = GetResources("Object/Car_Animation/" + _level)); }
         }
 
         public GameObject GetResources(string path)
@@ -184,26 +184,26 @@ namespace DraleNor
         /// </summary>
         public void ChackFinalFirstStat()
         {
-            IsFirstRepair = FinalFirstStat(_stateRepair);
+            IsFirstRepair = FinalStat(_stateRepair);
         }
         public void ChackFinalSecondStat()
         {
-            IsSecondRepair = FinalFirstStat(_stateRepair);
+            IsSecondRepair = FinalStat(_stateRepair);
         }
         /// <summary>
         /// This returns true when every handle of the given stage reports IsRepair. On success it
         /// also enables the Next button if it is not already active. An empty table counts as
         /// complete. Stages other than First and Second always give false.
         /// </summary>
-        private bool FinalFirstStat(Enumerators.StateRepair repair)
+        private bool FinalStat(Enumerators.StateRepair repair)
         {
 
             switch (repair)
             {
                 case Enumerators.StateRepair.First:
-                    foreach (var _curt in _repairsFirst.Keys)
+                    foreach (var tool in _repairsFirst.Keys)
                     {
-                        foreach (var c in _repairsFirst[_curt])
+                        foreach (var c in _repairsFirst[tool])
                         {
                             if (!c.IsRepair)
                             {
@@ -219,9 +219,9 @@ namespace DraleNor
                     return true;
 
                 case Enumerators.StateRepair.Second:
-                    foreach (var _curt in _repairsSecond.Keys)
+                    foreach (var tool in _repairsSecond.Keys)
                     {
-                        foreach (var c in _repairsSecond[_curt])
+                        foreach (var c in _repairsSecond[tool])
                         {
                             if (!c.IsRepair)
                             {
@@ -449,7 +449,7 @@ namespace DraleNor
             if (_level != level)
             {
                 _prefabs = null;
-                _prefabs2 = null;
+                _prefabsAnim = null;
             }
             _level = level;
             TuchZoneTool = new Dictionary<Enumerators.Tools, List<Image>>();
@@ -571,17 +571,17 @@ namespace DraleNor
                 }
 
                 Image[] arr = trans.GetComponentsInChildren<Image>();
-                var tuct = new List<Image>();
+                var tuch = new List<Image>();
                 foreach (Image item in arr)
                 {
                     if (item.raycastTarget == true)
                     {
                         item.raycastTarget = false;
-                        tuct.Add(item);
+                        tuch.Add(item);
                     }
                 }
 
-                TuchZoneTool2.Add(control, tuct);
+                TuchZoneTool2.Add(control, tuch);
                 _repairsSecond.Add(control, list);
             }
             // The animator is assigned only here. NextState, OnAnimatoinRepairFirst and the

@@ -46,7 +46,7 @@ namespace DraleNor
         public void OnEndDrag(PointerEventData eventData)
         {
             _image.enabled = false;
-            _tool.OnEndDragGPL();
+            _tool.OnEndDragWrench();
         }
     }
 }
